@@ -71,9 +71,9 @@ namespace Dbasic
 				tdRunning=System.Threading.Thread.CurrentThread;
 				b4pdir=Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase);
 				cPPC="true";
-				if(b4pdir.StartsWith("file:\\"))
+				if(b4pdir.StartsWith("file:"))
 				{
-					b4pdir=b4pdir.Remove(0,6);
+					b4pdir=b4pdir.Remove(0,5).TrimStart('\\');
 					if(Environment.OSVersion.Platform!=PlatformID.WinCE)
 					{
 						cPPC="false";
@@ -196,7 +196,7 @@ namespace Dbasic
 		{
 			string text="";
 			try{
-				if(System.IO.File.Exists(Path.Combine(b4pdir,b4pdir+"\\sett.ini")).ToString(cul).ToLower(cul)=="false")
+				if(System.IO.File.Exists(Path.Combine(b4pdir,"sett.ini")).ToString(cul).ToLower(cul)=="false")
 				{
 					MessageBox.Show("Settings not found!","Error",MessageBoxButtons.OK,MessageBoxIcon.Error);
 					if(mainForm!=null)
@@ -214,7 +214,7 @@ namespace Dbasic
 				}
 				if(this.LCompareEqual(var__mainmodule_sint,(@"off").ToLower(cul)))
 				{
-					htStreams.Add("_mainmodule_c",new CStreamReader(System.IO.Path.Combine(b4pdir,b4pdir+@"\values.txt"),System.Text.Encoding.UTF8));
+					htStreams.Add("_mainmodule_c",new CStreamReader(System.IO.Path.Combine(b4pdir,"values.txt"),System.Text.Encoding.UTF8));
 					text=((StreamReader)htStreams["_mainmodule_c"]).ReadToEnd();
 					if(htStreams.Contains("_mainmodule_c"))
 					{
@@ -279,7 +279,7 @@ namespace Dbasic
 					}
 				}
 				errState=1;
-				htStreams.Add("_mainmodule_c",new CStreamReader(System.IO.Path.Combine(b4pdir,b4pdir+@"\sett.ini"),System.Text.Encoding.UTF8));
+				htStreams.Add("_mainmodule_c",new CStreamReader(System.IO.Path.Combine(b4pdir,"sett.ini"),System.Text.Encoding.UTF8));
 				addressRaw=((StreamReader)htStreams["_mainmodule_c"]).ReadLine();
 				line=(addressRaw==null?@"@eof@":addressRaw);
 				var__mainmodule_sadr=Other.SubString(line,0,line.IndexOf(@" '",0));
@@ -299,14 +299,14 @@ namespace Dbasic
 					CEnhancedObject.htShemotAzamim.Add(__mainmodule_notif,"__mainmodule_notif");
 				__mainmodule_notif.InitialDuration=(int)(((var__mainmodule_stimer=="")?0:double.Parse(var__mainmodule_stimer,cul))+1);
 				__mainmodule_notif.Caption=@"Created by Ralredor";
-				if(System.IO.File.Exists(Path.Combine(b4pdir,b4pdir+"\\alarm.ico")).ToString(cul).ToLower(cul).ToLower(cul)==@"true")
+				if(System.IO.File.Exists(Path.Combine(b4pdir,"alarm.ico")).ToString(cul).ToLower(cul).ToLower(cul)==@"true")
 				{
 					htControls.Remove("__mainmodule_iconlist");
 					this.__mainmodule_iconlist=new ControlsExDevice.IconList();
 					htControls.Add("__mainmodule_iconlist",this.__mainmodule_iconlist);
 					if(!CEnhancedObject.htShemotAzamim.Contains(this.__mainmodule_iconlist))
 						CEnhancedObject.htShemotAzamim.Add(this.__mainmodule_iconlist,"__mainmodule_iconlist");
-					htStreams.Add("_mainmodule_c2",new CStreamRandom(System.IO.Path.Combine(b4pdir,b4pdir+@"\alarm.ico"),System.IO.FileMode.OpenOrCreate,System.IO.FileAccess.ReadWrite));
+					htStreams.Add("_mainmodule_c2",new CStreamRandom(System.IO.Path.Combine(b4pdir,"alarm.ico"),System.IO.FileMode.OpenOrCreate,System.IO.FileAccess.ReadWrite));
 					this.__mainmodule_iconlist.Add(((Stream)htStreams["_mainmodule_c2"]));
 					if(htStreams.Contains("_mainmodule_c2"))
 					{
@@ -459,7 +459,7 @@ namespace Dbasic
 				__mainmodule_response.Value=__mainmodule_request.GetResponse();
 				page=__mainmodule_response.GetString();
 				__mainmodule_response.Close();
-				htStreams.Add("_mainmodule_c",new CStreamWriter(System.IO.Path.Combine(b4pdir,b4pdir+@"\values.txt"),false,System.Text.Encoding.UTF8));
+				htStreams.Add("_mainmodule_c",new CStreamWriter(System.IO.Path.Combine(b4pdir,"values.txt"),false,System.Text.Encoding.UTF8));
 				index=@"0";
 				last=((System.Array)var__mainmodule_index1).GetLength(0)-1;
 				counter=double.Parse(index,cul);
