@@ -19,10 +19,12 @@ namespace Dbasic
 		}
 		public void AddRunTimeEvent(object control,string name,string eventName,string subName)
 		{
-			control.GetType().GetEvent(eventName).AddEventHandler(control,new EventHandler(delegate
+			System.Reflection.EventInfo ei=control.GetType().GetEvent(eventName);
+			EventHandler eh=delegate
 			{
 				((b4p.del0)b4p.htSubs[subName])();
-			}));
+			};
+			ei.AddEventHandler(control,Delegate.CreateDelegate(ei.EventHandlerType,eh.Target,eh.Method));
 		}
 	}
 	public class Other

@@ -107,4 +107,17 @@ public class Rules
 		Assert.Throws<ArgumentOutOfRangeException>(()=>other.SubString("no separator",0,-1));
 		Assert.Equal("false",other.GetStringFromObject(false));
 	}
+	[Fact]
+	public void RunTimeEventsBindHandlersOfOtherTypes()
+	{
+		b4p b=(b4p)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(b4p));
+		b.htSubs=new System.Collections.Hashtable();
+		ManualResetEvent run=new ManualResetEvent(false);
+		b.htSubs["elapsed"]=(b4p.del0)delegate{run.Set();return "";};
+		System.Timers.Timer timer=new System.Timers.Timer(1);
+		timer.AutoReset=false;
+		new CEnhancedObject(b).AddRunTimeEvent(timer,"timer","Elapsed","elapsed");
+		timer.Start();
+		Assert.True(run.WaitOne(5000));
+	}
 }
