@@ -299,7 +299,7 @@ namespace Dbasic
 					CEnhancedObject.htShemotAzamim.Add(__mainmodule_notif,"__mainmodule_notif");
 				__mainmodule_notif.InitialDuration=(int)(((var__mainmodule_stimer=="")?0:double.Parse(var__mainmodule_stimer,cul))+1);
 				__mainmodule_notif.Caption=@"Created by Ralredor";
-				if(System.IO.File.Exists(Path.Combine(b4pdir,"alarm.ico")).ToString(cul).ToLower(cul).ToLower(cul)==@"true")
+				if(System.IO.File.Exists(Path.Combine(b4pdir,"alarm.ico")).ToString(cul).ToLower(cul)==@"true")
 				{
 					htControls.Remove("__mainmodule_iconlist");
 					this.__mainmodule_iconlist=new ControlsExDevice.IconList();
