@@ -412,29 +412,23 @@ namespace Dbasic
 		{
 			string startKey="";
 			string index="";
-			string startKeyForEnd="";
 			string startPos="";
 			string page="";
-			string startKeyForValue="";
 			string valueText="";
 			string endPos="";
 			string comment="";
-			string startKeyForLength="";
 			string endKey="";
 			int errState=0;
 			double last,counter;
 			try{
 				if(err__mainmodule_getpage>0)
 				{
-					endKey=localVars[10];
-					startKeyForLength=localVars[9];
-					comment=localVars[8];
-					endPos=localVars[7];
-					valueText=localVars[6];
-					startKeyForValue=localVars[5];
-					page=localVars[4];
-					startPos=localVars[3];
-					startKeyForEnd=localVars[2];
+					endKey=localVars[7];
+					comment=localVars[6];
+					endPos=localVars[5];
+					valueText=localVars[4];
+					page=localVars[3];
+					startPos=localVars[2];
 					index=localVars[1];
 					startKey=localVars[0];
 					if(err__mainmodule_getpage==1)
@@ -469,15 +463,12 @@ namespace Dbasic
 					startKey=((string[])var__mainmodule_index1)[item];
 					startPos=page.IndexOf(startKey==null?"":startKey,0).ToString(cul);
 					endKey=((string[])var__mainmodule_index2)[item];
-					startKeyForEnd=((string[])var__mainmodule_index1)[item];
-					endPos=page.IndexOf(endKey==null?"":endKey,(int)(((startPos=="")?0:double.Parse(startPos,cul))+(startKeyForEnd==null?"":startKeyForEnd).Length)).ToString(cul);
+					endPos=page.IndexOf(endKey==null?"":endKey,(int)(((startPos=="")?0:double.Parse(startPos,cul))+(startKey==null?"":startKey).Length)).ToString(cul);
 					if(!this.LCompareEqual(startPos,(-1d).ToString(cul)) && !this.LCompareEqual(endPos,(-1d).ToString(cul)))
 					{
 						double start=(startPos=="")?0:double.Parse(startPos,cul);
 						double end=(endPos=="")?0:double.Parse(endPos,cul);
-						startKeyForValue=((string[])var__mainmodule_index1)[item];
-						startKeyForLength=((string[])var__mainmodule_index1)[item];
-						((string[])var__mainmodule_values)[item]=Other.SubString(page,(int)(start+(startKeyForValue==null?"":startKeyForValue).Length),(int)(end-start-(startKeyForLength==null?"":startKeyForLength).Length));
+						((string[])var__mainmodule_values)[item]=Other.SubString(page,(int)(start+(startKey==null?"":startKey).Length),(int)(end-start-(startKey==null?"":startKey).Length));
 					}
 					else
 					{
@@ -501,18 +492,15 @@ namespace Dbasic
 				{
 					lastError=ex;
 					err__mainmodule_getpage=errState;
-					string[]evalVars=new string[11];
+					string[]evalVars=new string[8];
 					evalVars[0]=startKey;
 					evalVars[1]=index;
-					evalVars[2]=startKeyForEnd;
-					evalVars[3]=startPos;
-					evalVars[4]=page;
-					evalVars[5]=startKeyForValue;
-					evalVars[6]=valueText;
-					evalVars[7]=endPos;
-					evalVars[8]=comment;
-					evalVars[9]=startKeyForLength;
-					evalVars[10]=endKey;
+					evalVars[2]=startPos;
+					evalVars[3]=page;
+					evalVars[4]=valueText;
+					evalVars[5]=endPos;
+					evalVars[6]=comment;
+					evalVars[7]=endKey;
 					localVars=evalVars;
 					return __mainmodule_getpage();
 				}
